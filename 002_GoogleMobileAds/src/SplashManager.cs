@@ -16,7 +16,7 @@ public class SplashManager : MonoBehaviour
 	private float					_timeToGo			= 0f;
 	private float					_holdTime			= 1.0f;
 
-	[SerializeField]private string	_levelToLoad		= "titleScreen";
+	[SerializeField]private string	_levelToLoad		= "main_menu";
 
 	[SerializeField]private Authenticate _authenticate;
 	[SerializeField]private UniAds	_ads;

@@ -16,7 +16,7 @@ namespace Com.Google.Android.Gms.Games.Stats
 		/// <param name="googleApiClient">The client to communicate over.</param>
 		/// <param name="forceReload">Force a reload of this data (not from cache).</param>
 		/// <returns>A PendingResult returning this status or an error if it occurs.</returns>
-		Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient googleApiClient, bool forceReload);
+		Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResult> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient googleApiClient, bool forceReload);
 	}
 	
 	//Result Helpers
