@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -40,6 +41,58 @@ public abstract class Game : IDisposable
 	{
 		Engine.Load(scene);
 		Host.Wait(0.1f);
+	}
+
+	/// <summary>The game scene, with a number of lives as its scene could set.</summary>
+	protected PopGame StartGame(int maxLives = 5)
+	{
+		Engine.Load("game");
+		PopGame game = Find<PopGame>("game");
+		Set(game, "_maxLives", maxLives);
+		Host.Wait(0.1f);
+		return game;
+	}
+
+	/// <summary>Starts the round, waits for the needle to enter the marker's range and taps.</summary>
+	protected static void StartAndPop(int pops)
+	{
+		PopDistance dial = Find<PopDistance>("dial");
+		Run("tap tap_area");
+		for(int pop = 0; pop < pops; pop++)
+		{
+			WaitFor(() => State(dial) == "IN_RANGE");
+			Run("tap tap_area");
+		}
+	}
+
+	/// <summary>Starts the round and taps at once, far from the marker, then waits out the failure.</summary>
+	protected static void LoseLife()
+	{
+		Run("tap tap_area", "tap tap_area", "wait 2.1");
+	}
+
+	protected static void WaitFor(Func<bool> condition)
+	{
+		for(int i = 0; i < 1000 && !condition(); i++)
+			Engine.Frame(Host.Step);
+	}
+
+	/// <summary>The mesh names that a MeshNumber shows, in order.</summary>
+	protected static string Shown(string number)
+	{
+		return string.Concat(UnityEngine.Object.FindObjectsOfType<MeshFilter>()
+			.Where(m => m.transform.parent != null && m.transform.parent.gameObject.name == number && m.sharedMesh != null)
+			.Select(m => m.sharedMesh.name));
+	}
+
+	protected static string State(object target)
+	{
+		return Get<object>(target, "_state").ToString();
+	}
+
+	protected int Count(string line)
+	{
+		return Printed.Split('\n').Count(l => l.TrimEnd() == line);
 	}
 
 	protected static void Run(params string[] commands)

@@ -26,7 +26,7 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action builder) { _scenes[name] = builder; }
 
-		/// <summary>A clean engine: no objects, no time, default screen, ads and sign-in as new.</summary>
+		/// <summary>A clean engine, as at a new run: no objects, no time, default screen, ads and sign-in as new.</summary>
 		public static void Reset(string persistentDataPath)
 		{
 			objects.Clear();
@@ -37,6 +37,7 @@ namespace UnityEngine
 			SetInput(KeyCode.None, false, false, Vector3.zero);
 			SetScreen(720, 1280);
 			Application.persistentDataPath = persistentDataPath;
+			PlayerPrefs.loadedFrom = null;
 			AudioListener.volume = 1f;
 			GL.SetRevertBackfacing(false);
 			Random.InitState(0);
@@ -231,7 +232,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		private static Dictionary<string, int> _values = new Dictionary<string, int>();
-		private static string _loadedFrom;
+		internal static string loadedFrom;
 
 		private static string FilePath { get { return Path.Combine(Application.persistentDataPath, "prefs.txt"); } }
 
@@ -239,11 +240,11 @@ namespace UnityEngine
 		{
 			get
 			{
-				if(_loadedFrom != FilePath)
+				if(loadedFrom != FilePath)
 				{
-					_loadedFrom = FilePath;
-					_values = File.Exists(_loadedFrom)
-						? File.ReadAllLines(_loadedFrom).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
+					loadedFrom = FilePath;
+					_values = File.Exists(loadedFrom)
+						? File.ReadAllLines(loadedFrom).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
 						: new Dictionary<string, int>();
 				}
 				return _values;
