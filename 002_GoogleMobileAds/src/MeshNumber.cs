@@ -127,21 +127,21 @@ public class MeshNumber : MonoBehaviour
 				switch(_translationAxis)
 				{
 					case AXIS.X:
-						// Each pivot moves by the previous digit's width plus Spacing, scaled;
-						// offset is then set for the next digit.
-						_digits[i].transform.Translate(offset*Scale.x,0,0);
+						// Each pivot moves by the widths plus Spacing of the digits before it, scaled;
+						// offset is then set to this digit's.
+						_digits[i].transform.Translate(delta*Scale.x,0,0);
 						// Spacing is added unscaled and later multiplied by Scale, so it is in
 						// mesh units.
 						offset = _sprites[i].sharedMesh.bounds.size.x + Spacing;
 						break;
 
 					case AXIS.Y:
-						_digits[i].transform.Translate(0,offset*Scale.y,0);
+						_digits[i].transform.Translate(0,delta*Scale.y,0);
 						offset = _sprites[i].sharedMesh.bounds.size.y + Spacing;
 						break;
 						
 					case AXIS.Z:
-						_digits[i].transform.Translate(0,0,offset*Scale.z);
+						_digits[i].transform.Translate(0,0,delta*Scale.z);
 						offset = _sprites[i].sharedMesh.bounds.size.z + Spacing;
 						break;
 				}
