@@ -49,12 +49,13 @@ public class ServiceTests : Game
 	}
 
 	[Fact]
-	public void ShareOpensTheFeedDialogWithTheEscapedTextAndScore()
+	public void GameOverMenuSharesTheScoreInTheFeedDialogAddressAndShowsTheLeaderboard()
 	{
 		PopGame game = StartGame(1);
 		Set(game, "_score", 42);
 		LoseLife();
-		Run("wait 2.1", "tap share");
+		Run("wait 2.1", "tap share", "tap high_score");
+		Assert.Contains("sign-in: signed in\nleaderboard: no scores", Printed.Replace("\r", ""));
 		Assert.Equal("SCORE: 42\n", Find<TextMesh>("share_score").text);
 		Assert.Contains("open URL: http://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&link=https%3A%2F%2Fplay.google.com%2F", Printed);
 		Assert.Contains("&name=I%27m+playing+", Printed);
