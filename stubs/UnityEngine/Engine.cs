@@ -207,7 +207,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		private static string _persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ixrito");
+		private static string _persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "ixrito");
 
 		/// <summary>The host and the tests may point it elsewhere.</summary>
 		public static string persistentDataPath
