@@ -72,12 +72,13 @@ public static class Host
 		Engine.Frame(Step);
 	}
 
-	/// <summary>Each camera, then each active object that shows a mesh, a sprite or a text.</summary>
+	/// <summary>Each camera and the texture it renders into, then each active object that shows a mesh, a sprite or a text, and its turn about Z.</summary>
 	public static void Show()
 	{
 		foreach(Camera c in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled))
 			Console.WriteLine("camera " + c.gameObject.name + ": background " + c.backgroundColor +
-				(c.orthographic ? ", orthographic size " : ", field of view ") + Format(c.orthographic ? c.orthographicSize : c.fieldOfView));
+				(c.orthographic ? ", orthographic size " : ", field of view ") + Format(c.orthographic ? c.orthographicSize : c.fieldOfView) +
+				(c.targetTexture != null ? ", renders into a texture " + c.targetTexture.width + "x" + c.targetTexture.height : ""));
 		foreach(Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 		{
 			MeshFilter mesh = t.GetComponent<MeshFilter>();
@@ -89,8 +90,11 @@ public static class Host
 				: sprite != null && sprite.sprite != null ? "sprite " + sprite.sprite.name + " colour " + sprite.color
 				: text != null ? "text \"" + text.text.Replace("\n", " ") + "\""
 				: null;
+			float z = t.rotation.eulerAngles.z;
+			string rotation = Format(z > 180f ? z - 360f : z);
 			if(shows != null)
-				Console.WriteLine(PathOf(t) + ": " + shows + " at " + t.position + " scale " + Format(t.lossyScale.x));
+				Console.WriteLine(PathOf(t) + ": " + shows + " at " + t.position + " scale " + Format(t.lossyScale.x) +
+					(rotation == "0" || rotation == "-0" ? "" : " rotation z " + rotation));
 		}
 	}
 

@@ -70,6 +70,22 @@ public class DialTests : Game
 	}
 
 	[Fact]
+	public void AMarginThatFollowsTheSpeedIsTwiceTheFramesStepAndNeverUnderItsMinimum()
+	{
+		PopDial dial = Scenes.Add<PopDial>(Scenes.Make("dial", 0f, 0f, 0f, null), "_needle", Scenes.Make("needle", 0f, 0f, 0f, null),
+			"_targetNeedle", Scenes.Make("target_needle", 0f, 0f, 0f, null), "_adjustMarginToSpeed", true, "_startSpeed", 600f);
+		dial.SetMaxPops(1);
+		dial.Initialize();
+		Run("wait 0.1");
+		dial.Go();
+		Run("wait 0.04");
+		Assert.Equal(24f, Get<float>(dial, "_popAngleMargin"), 3);
+		Set(dial, "_currentSpeed", 90f);
+		Run("wait 0.02");
+		Assert.Equal(5f, Get<float>(dial, "_popAngleMargin"));
+	}
+
+	[Fact]
 	public void ATapOnTheFrameTheNeedleEntersRangeIsAHit()
 	{
 		PopDistance dial = Distance(2);

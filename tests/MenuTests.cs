@@ -6,14 +6,19 @@ using Xunit;
 public class MenuTests : Game
 {
 	[Fact]
-	public void SplashSignsInOnceInitialisesTheAdsThatSurviveAndLoadsTheMainMenu()
+	public void SplashHoldsSignsInOnceInitialisesTheAdsThatSurviveAndLoadsTheMainMenu()
 	{
 		Start("splash");
+		Run("wait 0.8");
+		Assert.DoesNotContain("scene: main_menu", Printed);
+		Run("wait 0.2");
 		Assert.Contains("sign-in: signed in\nscene: main_menu", Printed.Replace("\r", ""));
 		Assert.True(Advertisement.isInitialized);
 		Assert.NotNull(GameObject.Find("unity_ads"));
 
 		Start("splash");
+		Run("wait 1");
+		Assert.Equal(2, Count("scene: main_menu"));
 		Assert.Equal(1, Count("sign-in: signed in"));
 	}
 
@@ -67,6 +72,8 @@ public class MenuTests : Game
 		}
 		Assert.InRange(min, -10f, -1f);
 		Assert.InRange(max, 1f, 10f);
+		Run("show");
+		Assert.Matches("title: mesh title at .* rotation z -?[1-9]", Printed);
 	}
 
 	[Fact]

@@ -110,7 +110,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void ARewardedContinueWithNoAdReadyKeepsTheMenu()
+	public void ARewardedContinueWithNoAdReadyContinuesWithoutOne()
 	{
 		PopGame game = StartGame(1);
 		Set(game, "_score", 150);
@@ -119,8 +119,10 @@ public class PlayTests : Game
 		Assert.Null(GameObject.Find("continue_reward"));
 		Find<UIManager>("ui").OnGameOverContinueReward();
 		Run("wait 0.1");
-		Assert.Equal("SHOWING_GAME_OVER_MENU", State(game));
-		Assert.Equal(0, Get<int>(game, "_lives"));
+		Assert.DoesNotContain("ad: rewardedVideoZone", Printed);
+		Assert.Equal("WAITING_FOR_START", State(game));
+		Assert.Equal(150, Get<int>(game, "_score"));
+		Assert.Equal(1, Get<int>(game, "_lives"));
 	}
 
 	[Fact]

@@ -109,5 +109,7 @@ public class ServiceTests : Game
 		Assert.False(GL.revertBackfacing);
 		Assert.NotNull(MirrorReflection.m_ReflectionTexture);
 		Assert.Same(MirrorReflection.m_ReflectionTexture, reflection.GetComponent<Camera>().targetTexture);
+		Run("show");
+		Assert.Contains("camera reflection_camera: background (0, 0, 0, 0), field of view 60, renders into a texture 256x256", Printed);
 	}
 }

@@ -61,10 +61,10 @@ public class UITests : Game
 	public void SpriteNumberPutsThePrefixInSlotZeroCentredOrLeftAligned()
 	{
 		Sprite prefix = new Sprite { name = "x", bounds = new Bounds { size = new Vector3(0.5f, 0.8f, 0f) } };
-		Scenes.Add<SpriteNumber>(Scenes.Make("centred", 1f, 0f, 0f, null), "Numbers", Digits, "Prefix", prefix, "MaxDigits", 3, "_value", 425);
+		Scenes.Add<SpriteNumber>(Scenes.Make("centred", 1f, 0f, 0f, null), "Numbers", Digits, "Prefix", prefix, "MaxDigits", 3, "_value", 425, "Spacing", 0.2f);
 		Scenes.Add<SpriteNumber>(Scenes.Make("left", 1f, 0f, 0f, null), "Numbers", Digits, "MaxDigits", 3, "_value", 42, "_alignment", "LEFT");
 		Run("wait 0.02");
-		Assert.Equal("x@0.5 4@1 2@1.5", Sprites("centred"));
+		Assert.Equal("x@0.3 4@1 2@1.7", Sprites("centred"));
 		Assert.Equal("4@1 2@1.5", Sprites("left"));
 	}
 

@@ -132,7 +132,7 @@ namespace Ixrito.UI
 				{
 					// Shifts left by half the span from the first digit's position to the last's;
 					// e.g. three width-1 digits, no spacing: currentX 3, lastSize 1, shift 1.
-					_digits[i].transform.Translate(-((currentX - lastSize) / 2f * Scale.x), 0, 0);
+					_digits[i].transform.Translate(-((currentX - lastSize - Spacing) / 2f * Scale.x), 0, 0);
 				}
 			}
 		}

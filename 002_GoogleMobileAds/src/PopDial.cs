@@ -27,9 +27,9 @@ public class PopDial : PopBase
     private GameObject  _targetNeedle;
 
     /// <summary>
-    /// Never set here, so the margin stays at its serialized value unless assigned elsewhere in
-    /// this class.
+    /// When set, the margin follows the needle's speed and never drops under _popAngleMinMargin.
     /// </summary>
+    [SerializeField]
     private bool        _adjustMarginToSpeed;
 
     private void Start ()

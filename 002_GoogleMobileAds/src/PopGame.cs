@@ -418,14 +418,13 @@ public class PopGame : MonoBehaviour
                             _adDone = true;
                         }
                     });
-                    _state = STATE.SHOWING_REWARDED_AD;
                 }
 				else
 				{
-					// With no ad available the flag is set but the state stays here, so no lives
-					// are restored.
+					// With no ad available the continue is granted at once.
 					_adDone = true;
 				}
+				_state = STATE.SHOWING_REWARDED_AD;
 			}
 			else if(_mainMenu)
 			{

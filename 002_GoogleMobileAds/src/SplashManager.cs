@@ -35,9 +35,8 @@ public class SplashManager : MonoBehaviour
 		switch(_state)
 		{
 		case STATE.LIMBO:
-			// Hold time is measured from this frame, but _holdTime is never added, so HOLDING
-			// passes at once.
-			_timeToGo = Time.timeSinceLevelLoad;
+			// Hold time is measured from this frame.
+			_timeToGo = Time.timeSinceLevelLoad + _holdTime;
 			if(_authenticate != null)
 			{
 				_authenticate.OnDone += OnAuthenticateDone;
