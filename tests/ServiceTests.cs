@@ -65,7 +65,7 @@ public class ServiceTests : Game
 	[Fact]
 	public void AdMobShowsAPreloadedAdOrOneThatShowsItselfOnceLoadedThenSaysDone()
 	{
-		AdMob ads = Scenes.Add<AdMob>(Scenes.Make("admob", 0f, 0f, 0f, null), "AdUnitID", "unit");
+		AdMob ads = Scenes.Add<AdMob>(Scenes.Make("admob", 0f, 0f, 0f, null), "AdUnitID", "unit", "AdUnitIDIOS", "ios_unit");
 		int done = 0;
 		ads.AdDone += () => done++;
 		ads.RequestInterstitial(false);
@@ -76,6 +76,9 @@ public class ServiceTests : Game
 		ads.ShowInterstitial();
 		Assert.Equal(2, Count("ad: interstitial unit"));
 		Assert.Equal(2, done);
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		ads.ShowInterstitial();
+		Assert.Equal(1, Count("ad: interstitial ios_unit"));
 	}
 
 	[Fact]

@@ -78,6 +78,10 @@ public class UITests : Game
 		Run("wait 0.02");
 		Assert.Equal("x12", Shown("number"));
 		Assert.Equal(new[] { 0.4f, 1f, 1.6f }, UnityEngine.Object.FindObjectsOfType<MeshFilter>().Select(m => (float)System.Math.Round(m.transform.position.x, 3)));
+		number.ReverseDirection = true;
+		number.SetNumber(123);
+		Run("wait 0.02");
+		Assert.Equal(new[] { 1.6f, 1f, 0.4f }, UnityEngine.Object.FindObjectsOfType<MeshFilter>().Select(m => (float)System.Math.Round(m.transform.position.x, 3)));
 	}
 
 	[Fact]

@@ -32,6 +32,9 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return _loaded; }
 
+		/// <summary>A destroyed ad can't be shown.</summary>
+		public void Destroy() { _loaded = false; }
+
 		public void Show()
 		{
 			if(!_loaded)

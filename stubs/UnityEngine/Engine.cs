@@ -37,6 +37,7 @@ namespace UnityEngine
 			SetInput(KeyCode.None, false, false, Vector3.zero);
 			SetScreen(720, 1280);
 			Application.persistentDataPath = persistentDataPath;
+			Application.platform = RuntimePlatform.LinuxPlayer;
 			PlayerPrefs.loadedFrom = null;
 			AudioListener.volume = 1f;
 			GL.SetRevertBackfacing(false);
@@ -186,6 +187,8 @@ namespace UnityEngine
 
 	public enum KeyCode { None = 0, Escape = 27 }
 
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer }
+
 	/// <summary>What the host set for this frame.</summary>
 	public static class Input
 	{
@@ -215,6 +218,9 @@ namespace UnityEngine
 			get { Directory.CreateDirectory(_persistentDataPath); return _persistentDataPath; }
 			set { _persistentDataPath = value; }
 		}
+
+		/// <summary>The host stands for a desktop player; the tests may set another.</summary>
+		public static RuntimePlatform platform { get; set; }
 
 		/// <summary>The scene loads at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Engine.LoadAtEndOfFrame(name); }

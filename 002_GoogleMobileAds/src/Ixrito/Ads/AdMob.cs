@@ -31,9 +31,12 @@ namespace Ixrito.Ads {
 			}
 			else if (interstitial == null || !interstitial.IsLoaded()) {
 				
-				// A fresh ad object is created whenever none is loaded, replacing any pending one;
-				// handlers are chosen by whether this request should show itself on load.
-				interstitial = new InterstitialAd(AdUnitID);
+				// A fresh ad object is created whenever none is loaded; a pending one is destroyed first
+				// so that its handlers can't act on the new one. Handlers are chosen by whether this
+				// request should show itself on load. iOS has its own ad unit.
+				if (interstitial != null)
+					interstitial.Destroy();
+				interstitial = new InterstitialAd(Application.platform == RuntimePlatform.IPhonePlayer ? AdUnitIDIOS : AdUnitID);
 				
 				// Register for ad events.
 				if (show) {
