@@ -60,6 +60,11 @@ public class ServiceTests : Game
 		Assert.Contains("open URL: http://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&link=https%3A%2F%2Fplay.google.com%2F", Printed);
 		Assert.Contains("&name=I%27m+playing+", Printed);
 		Assert.Contains("&caption=Can+you+beat+my+score%3F&description=MY+SCORE%3A+42&redirect_uri=https%3A%2F%2Fwww.facebook.com%2F", Printed);
+
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Find<FacebookTest>("facebook")._storeLinkiOS = "https://ios.example/app";
+		Run("tap share");
+		Assert.Contains("&link=https%3A%2F%2Fios.example%2Fapp&picture=", Printed);
 	}
 
 	[Fact]

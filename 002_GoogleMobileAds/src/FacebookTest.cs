@@ -16,11 +16,11 @@ public class FacebookTest : MonoBehaviour {
     }
 
     /// <summary>
-    /// The Android link and picture are always used, whatever the platform.
+    /// The iOS link and picture are used on iOS, the Android ones elsewhere.
     /// </summary>
     public void ShareToFacebook(string nameParameter, string captionParameter, string descriptionParameter) {
-        string link = _storeLinkAndroid;
-        string picture = _androidPicture;
+        string link = Application.platform == RuntimePlatform.IPhonePlayer ? _storeLinkiOS : _storeLinkAndroid;
+        string picture = Application.platform == RuntimePlatform.IPhonePlayer ? _iosPicture : _androidPicture;
 
         // Every query value is URL-escaped so spaces and symbols in the share text cannot break
         // the dialog URL.
