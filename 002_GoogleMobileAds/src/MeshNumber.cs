@@ -28,7 +28,7 @@ public class MeshNumber : MonoBehaviour
     private AXIS        _translationAxis;
 
     private GameObject[]    _digits;        // Pivot for each digit
-    private MeshFilter[]    _sprites;       // Renderers for each digit
+    private MeshFilter[]    _meshFilters;   // Mesh filters for each digit
     
     [SerializeField]
     private int     _value;                 // Value to display
@@ -42,12 +42,12 @@ public class MeshNumber : MonoBehaviour
     {
         // MaxDigits is read once here; changing it later does not resize the pivot arrays.
         _digits     = new GameObject[MaxDigits];
-        _sprites    = new MeshFilter[MaxDigits];
+        _meshFilters = new MeshFilter[MaxDigits];
         for(int i = 0; i < MaxDigits; i++)
         {
             _digits[i] = new GameObject(string.Empty + i);
             _digits[i].layer = gameObject.layer;
-            _sprites[i] = _digits[i].AddComponent<MeshFilter>();
+            _meshFilters[i] = _digits[i].AddComponent<MeshFilter>();
             _digits[i].AddComponent<MeshRenderer>().sharedMaterial = Material;
             _digits[i].transform.position = transform.position;
             _digits[i].transform.rotation = transform.rotation;
@@ -109,16 +109,16 @@ public class MeshNumber : MonoBehaviour
 				// Assign the mesh
 				if(Prefix != null && i == 0)
                 {
-    				_sprites[i].sharedMesh	= Prefix;
+    				_meshFilters[i].sharedMesh	= Prefix;
     				// Assigning .mesh after sharedMesh makes Unity instantiate a copy of the
     				// prefix mesh for this filter.
-    				_sprites[i].mesh        = Prefix;
+    				_meshFilters[i].mesh        = Prefix;
                 }
     			else
     			{
     				// Subtracting 48 maps the ASCII character '0'..'9' to index 0..9, so Numbers
     				// must hold all ten meshes.
-    				_sprites[i].sharedMesh	= Numbers[strValue[numAssigned]-48];
+    				_meshFilters[i].sharedMesh	= Numbers[strValue[numAssigned]-48];
     				numAssigned++;
     			}
 
@@ -132,17 +132,17 @@ public class MeshNumber : MonoBehaviour
 						_digits[i].transform.Translate(delta*Scale.x,0,0);
 						// Spacing is added unscaled and later multiplied by Scale, so it is in
 						// mesh units.
-						offset = _sprites[i].sharedMesh.bounds.size.x + Spacing;
+						offset = _meshFilters[i].sharedMesh.bounds.size.x + Spacing;
 						break;
 
 					case AXIS.Y:
 						_digits[i].transform.Translate(0,delta*Scale.y,0);
-						offset = _sprites[i].sharedMesh.bounds.size.y + Spacing;
+						offset = _meshFilters[i].sharedMesh.bounds.size.y + Spacing;
 						break;
 						
 					case AXIS.Z:
 						_digits[i].transform.Translate(0,0,delta*Scale.z);
-						offset = _sprites[i].sharedMesh.bounds.size.z + Spacing;
+						offset = _meshFilters[i].sharedMesh.bounds.size.z + Spacing;
 						break;
 				}
 
@@ -160,7 +160,7 @@ public class MeshNumber : MonoBehaviour
 			else
 			{
 				// Unused pivots get no mesh, so they render nothing.
-				_sprites[i].sharedMesh = null;
+				_meshFilters[i].sharedMesh = null;
 			}
     	}
 
