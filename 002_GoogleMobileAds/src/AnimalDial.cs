@@ -42,7 +42,7 @@ public class AnimalDial : MonoBehaviour {
         }
 
         // Example: 4 animals from startAngle 0 give interval 90, with animals at 90, 180 and 270.
-        float interval  = 360f / (float)animals;
+        float interval  = 360f / animals;
         float angle     = startAngle + interval;
         GameObject go;
         Vector3 pos;
@@ -68,7 +68,6 @@ public class AnimalDial : MonoBehaviour {
     /// Angle in degrees, measured counterclockwise from +X in the XY plane, at a fixed radius of 4.
     /// </summary>
     private Vector3 GetAnimalPos(float angle) {
-        Vector3 offset = new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0) * _radius;
-        return offset;
+        return new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0) * _radius;
     }
 }

@@ -75,20 +75,17 @@ public class PauseMenu : MonoBehaviour
     /// </summary>
     private void Update ()
     {
-        int newLevel    = 0;
         if(_levelIncrease)
         {
             _levelIncrease  = false;
             // Reads the field, not the property, then routes the result back through the clamping
             // setter.
-            newLevel        = _selectedLevel + _amount;
-            SelectedLevel   = newLevel;
+            SelectedLevel   = _selectedLevel + _amount;
         }
         else if(_levelDecrease)
         {
             _levelDecrease  = false;
-            newLevel        = _selectedLevel - _amount;
-            SelectedLevel   = newLevel;
+            SelectedLevel   = _selectedLevel - _amount;
         }
         else if(Input.GetKeyDown(KeyCode.Escape))
         {

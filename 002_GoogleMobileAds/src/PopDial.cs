@@ -171,9 +171,7 @@ public class PopDial : PopBase
             magnitude *= -1;
         }
 
-        bool hit = magnitude < _popAngleMargin;
-
-        return hit;
+        return magnitude < _popAngleMargin;
     }
 
     #endregion PopBase

@@ -49,16 +49,12 @@ public class PopDistance : PopBase
         // Skips frames over 0.1 s, like the dial, so a hitch cannot jump past the target.
         if(Time.deltaTime <= 0.1f)
         {
-            float   newDistance = _currentDistance;
-
             // Direction -1 grows the needle, matching SetNewDistance moving the target outward for
             // -1.
             if(_direction == -1)
-                newDistance += _currentSpeed * Time.deltaTime;
+                _currentDistance += _currentSpeed * Time.deltaTime;
             else
-                newDistance -= _currentSpeed * Time.deltaTime;
-
-            _currentDistance = newDistance;
+                _currentDistance -= _currentSpeed * Time.deltaTime;
 
             _needle.transform.localScale    = new Vector3(_currentDistance, _currentDistance, _currentDistance);
         }

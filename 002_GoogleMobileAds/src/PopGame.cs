@@ -117,7 +117,7 @@ public class PopGame : MonoBehaviour
 		if (Input.GetMouseButtonDown(0)) 
 		{
 			Ray ray = _camera.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
-			RaycastHit hit = new RaycastHit();
+			RaycastHit hit;
 			if (Physics.Raycast(ray, out hit, 1000f)) 
 			{
 				// Only colliders on layer 8 count as taps. A click anywhere else is ignored.
@@ -440,7 +440,7 @@ public class PopGame : MonoBehaviour
 				// A watched rewarded ad keeps the score and level and refills lives.
 				_lives = _maxLives;
 				_ui.ShowGameOverMenu(false, false);
-				_state = PopGame.STATE.INITIALIZING_LEVEL;
+				_state = STATE.INITIALIZING_LEVEL;
 			}
 			break;
 		}
