@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 14 and 15, and the pop round's rules that PopBase holds for both dials.</summary>
+/// <summary>PopDial and AnimalDial, and the pop round's rules that PopBase holds for both dials.</summary>
 public class DialTests : Game
 {
 	private int _pops, _cleared, _failed;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 1 to 3: splash, main menu and loading.</summary>
+/// <summary>The splash, main menu and loading.</summary>
 public class MenuTests : Game
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 4 to 7 and 12: the game scene, as the host joins it.</summary>
+/// <summary>The game scene, as the host joins it: play, misses, game over, pause, HUD and sonar.</summary>
 public class PlayTests : Game
 {
 	private static Color Background { get { return Find<Camera>("main_camera").backgroundColor; } }

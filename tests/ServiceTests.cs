@@ -4,7 +4,7 @@ using Ixrito.Ads;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 to 11 and 13: scores, sound, share, interstitials and the reflection.</summary>
+/// <summary>Scores, sound, share, interstitials and the reflection.</summary>
 public class ServiceTests : Game
 {
 	[Fact]

@@ -3,7 +3,7 @@ using Ixrito.UI;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 16 to 21: the UI library, through its example scene.</summary>
+/// <summary>The UI library, through its example scene.</summary>
 public class UITests : Game
 {
 	private static Sprite[] Digits = Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString(), bounds = new Bounds { size = new Vector3(0.5f, 0.8f, 0f) } }).ToArray();
